@@ -1,4 +1,4 @@
-using Zalrador.Core.Services.Vehicles;
+using Smiledealer.Core.Services.Vehicles;
 
 namespace Prometheus.Transports.Data.Model
 {

@@ -1,5 +1,5 @@
-using Zalrador.Core.Services.Vehicles;
-using ZalraDor.Utility.Const;
+using Smiledealer.Core.Services.Vehicles;
+using SmileDealer.Utility.Const;
 
 namespace Prometheus.Transports.Data.Model
 {

@@ -1,4 +1,4 @@
-using ZalraDor.Utility.Const;
+using SmileDealer.Utility.Const;
 
 namespace Prometheus.Transports.Data.Model
 {

@@ -1,11 +1,10 @@
 using Prometheus.Transports.Data.Interface;
-using ZalraDor.Utility.model;
-using ZalraDor.Utility.models;
+using SmileDealer.Utility.model;
+using SmileDealer.Utility.models;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Collections.Generic;
-using Zalrador.Core.Services.Vehicles;
-using ZalraDor.Utility;
+using Smiledealer.Core.Services.Vehicles;
 using System;
 using System.Reflection;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using ZalraDor.Utility.model;
+using SmileDealer.Utility.model;
 using System.Linq;
-using Zalrador.Core.Services.Vehicles;
+using Smiledealer.Core.Services.Vehicles;
 
 namespace Prometheus.Transports.Data.Util
 {
