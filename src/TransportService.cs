@@ -1,5 +1,6 @@
 using Prometheus.Transports.Data.Interface;
 using Prometheus.Transports.Data.Model;
+using Prometheus.Transports.Data.Util;
 using SmileDealer.Utility.Const;
 using SmileDealer.Utility.model;
 using Smiledealer.Core.Services.Financial;
@@ -9,6 +10,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Web;
 
 namespace Prometheus.Transports
 {
@@ -96,7 +98,19 @@ namespace Prometheus.Transports
         /// </summary>
         public List<Transport> GetStockFilteredDTO(FiltersDTO filter, bool filterStockWithDealerPolicies, bool separatesVehiclesFromVic, List<PresetParameters> financialParams, bool includeAccessories, bool onlyMotorCycles, bool applyScarcicty, VehiclesType? vehiclesType, OrderExtendedType orderExtra)
         {
-            throw new NotImplementedException();
+            filter = filter ?? new FiltersDTO();
+            var filt = TransportUtility.GetFiltersDTO(filter.newTransports, filter.usedTransports, filter.km0, filter.soloInPromo, vehiclesType == VehiclesType.Vic, filter.brand);
+            filt.separatesTransportsFromVic = separatesVehiclesFromVic;
+            filt.order = orderExtra;
+            var stock = OfType(filt.Filter(GetAllVehicles(true, includeAccessories, filterStockWithDealerPolicies, onlyMotorCycles)), vehiclesType)
+                .Where(x => (string.IsNullOrWhiteSpace(filter.model) || x.Model?.ToLower() == filter.model.ToLower())
+                    && (string.IsNullOrWhiteSpace(filter.fuel) || x.Fuel?.ToLower() == filter.fuel.ToLower())
+                    && (!filter.youngDriver || x.IsYoungDriverEnabled()));
+            if (applyScarcicty)
+            {
+                stock = stock.GroupBy(x => x.Version).Select(g => g.First());
+            }
+            return stock.ToList();
         }
 
         /// <summary>
@@ -104,7 +118,28 @@ namespace Prometheus.Transports
         /// </summary>
         public PostModelResponsePaginatedStockFilteredDTOModel GetPaginatedStockFilteredDTO(int? page, FiltersDTO filter, string path, Dictionary<string, string> addedRouteValues, bool filterStockWithDealerPolicies, bool separatesVehiclesFromVic, List<PresetParameters> financialParams, bool includeAccessories, bool onlyMotorCycles, bool applyScarcicty, VehiclesType? vehiclesType, int pageIndexRequested, int _PageSize, int _PaginationSize, OrderExtendedType orderExtra)
         {
-            throw new NotImplementedException();
+            var stock = GetStockFilteredDTO(filter, filterStockWithDealerPolicies, separatesVehiclesFromVic, financialParams, includeAccessories, onlyMotorCycles, applyScarcicty, vehiclesType, orderExtra);
+            int currentPage = page ?? pageIndexRequested;
+            int totalPages = (stock.Count + _PageSize - 1) / _PageSize;
+            int firstPage = Math.Max(1, Math.Min(currentPage - _PaginationSize / 2, totalPages - _PaginationSize + 1));
+            var pages = new Dictionary<int, string>();
+            for (int n = firstPage; n <= Math.Min(totalPages, firstPage + _PaginationSize - 1); n++)
+            {
+                var query = HttpUtility.ParseQueryString(string.Empty);
+                if (addedRouteValues != null)
+                {
+                    query.Add(addedRouteValues.ToNameValueCollection());
+                }
+                query["page"] = n.ToString();
+                pages[n] = path + "?" + query;
+            }
+            return new PostModelResponsePaginatedStockFilteredDTOModel
+            {
+                transportList = stock.Skip((currentPage - 1) * _PageSize).Take(_PageSize).ToList(),
+                stockFilteredCount = stock.Count,
+                filterCheckEnabled = new FilterCheckEnabled(stock),
+                pager = new PagerDTO { currentPage = currentPage, totalPages = totalPages, pages = pages }
+            };
         }
 
         /// <summary>
@@ -112,7 +147,20 @@ namespace Prometheus.Transports
         /// </summary>
         public StockSummaryDTO GetStockSummary(FiltersDTO filters, bool slider, bool filterStockWithDealerPolicies, bool separatesVehiclesFromVic, List<PresetParameters> financialParams, bool onlyMotorCycles, bool applyScarcicty, bool isDWSFordStock, bool includeAccessories, VehiclesType? vehiclesType)
         {
-            throw new NotImplementedException();
+            var stock = GetStockFilteredDTO(filters, filterStockWithDealerPolicies, separatesVehiclesFromVic, financialParams, includeAccessories, onlyMotorCycles, applyScarcicty, vehiclesType, OrderExtendedType.None)
+                .Where(x => isDWSFordStock || !x.IsDWS).ToList();
+            var statistics = TransportUtility.GetStatisticsOnTransportModel(stock);
+            return new StockSummaryDTO
+            {
+                count = stock.Count,
+                CountNew = statistics.CountNew,
+                CountUsed = statistics.CountUsed,
+                CountKm0 = statistics.CountKm0,
+                BestDiscountOnNew = statistics.BestDiscountOnNew,
+                brands = stock.GroupBy(x => x.Brand).ToDictionary(g => g.Key, g => g.Count()),
+                minPrice = slider ? stock.Min(x => x.SalePrice) : null,
+                maxPrice = slider ? stock.Max(x => x.SalePrice) : null
+            };
         }
 
         /// <summary>
