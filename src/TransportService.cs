@@ -58,12 +58,32 @@ namespace Prometheus.Transports
             return vehiclesType == null ? transports : transports.Where(x => x.VehicleType == new[] { "A", "M", "R" }[(int)vehiclesType]);
         }
 
+        private static string Segment(string name)
+        {
+            return name.ToLower().Replace(' ', '-');
+        }
+
         /// <summary>
         /// Query string (o testo per l'H1) dei filtri impostati
         /// </summary>
         public string FiltersParametersToString(FiltersDTO filters, bool onlyForH1Tags, VehiclesType? vehiclesType)
         {
-            throw new NotImplementedException();
+            if (filters == null)
+            {
+                return string.Empty;
+            }
+            var differences = TransportUtility.GetDifferences(filters, new FiltersDTO());
+            if (onlyForH1Tags)
+            {
+                return string.Join(" ", differences.Where(p => p.PropertyType == typeof(string)).Select(p => p.GetValue(filters)));
+            }
+            var query = HttpUtility.ParseQueryString(string.Empty);
+            query.Add(differences.ToDictionary(p => p.Name, p => p.GetValue(filters)).ToNameValueCollection());
+            if (vehiclesType != null)
+            {
+                query["vehiclesType"] = vehiclesType.ToString();
+            }
+            return query.ToString();
         }
 
         /// <summary>
@@ -82,7 +102,16 @@ namespace Prometheus.Transports
         /// </summary>
         public Dictionary<string, MapPathInfo> GetPathSegmentsMap(bool includeNewVehicles, bool includeAllAccessories, bool filterStockWithDealerPolicies, bool onlyMotorCycles, VehiclesType? vehiclesType)
         {
-            throw new NotImplementedException();
+            var map = new Dictionary<string, MapPathInfo>();
+            foreach (var brand in OfType(GetAllVehicles(includeNewVehicles, includeAllAccessories, filterStockWithDealerPolicies, onlyMotorCycles), vehiclesType).GroupBy(x => Segment(x.Brand)))
+            {
+                map[brand.Key] = new MapPathInfo { brand = brand.First().Brand, count = brand.Count() };
+                foreach (var model in brand.GroupBy(x => Segment(x.Model)))
+                {
+                    map[brand.Key + "/" + model.Key] = new MapPathInfo { brand = brand.First().Brand, model = model.First().Model, count = model.Count() };
+                }
+            }
+            return map;
         }
 
         /// <summary>
@@ -90,7 +119,37 @@ namespace Prometheus.Transports
         /// </summary>
         public List<Transport> GetSameTransports(long sameVehicleUID, int max, string onlyMacroUsageCode, bool sameBodyCode, bool sameBodyNearPrice, bool sameBodyAndFuel, bool sameBodyAndTransmission, bool SameBody, bool onlyNearPrive, bool randomVehicle, bool onlyWithPhoto, bool onlyMotorCycles, bool applyScarcicty, bool filterStockWithDealerPolicies, VehiclesType? vehiclesType)
         {
-            throw new NotImplementedException();
+            var stock = OfType(GetAllVehicles(true, false, filterStockWithDealerPolicies, onlyMotorCycles), vehiclesType).ToList();
+            var selected = stock.FirstOrDefault(x => x.UID == sameVehicleUID);
+            if (selected == null)
+            {
+                return new List<Transport>();
+            }
+            var codes = (onlyMacroUsageCode ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            var same = stock.Where(x => x != selected
+                && (codes.Length == 0 || codes.Contains(x.MacroUsageCode))
+                && (!onlyWithPhoto || x.HasPhoto && x.NumPhoto > 0)
+                && (!(sameBodyCode || sameBodyAndFuel || sameBodyAndTransmission) || x.BodyCode == selected.BodyCode)
+                && (!sameBodyAndFuel || x.Fuel == selected.Fuel)
+                && (!sameBodyAndTransmission || x.Transmission == selected.Transmission)
+                && (!onlyNearPrive || x.SalePrice >= selected.SalePrice * 0.8 && x.SalePrice <= selected.SalePrice * 1.2));
+            if (randomVehicle)
+            {
+                same = same.OrderBy(x => Random.Shared.Next());
+            }
+            else if (sameBodyNearPrice)
+            {
+                same = same.OrderBy(x => x.BodyCode != selected.BodyCode).ThenBy(x => Math.Abs((x.SalePrice - selected.SalePrice) ?? double.MaxValue));
+            }
+            else if (SameBody)
+            {
+                same = same.OrderBy(x => x.BodyCode != selected.BodyCode);
+            }
+            if (applyScarcicty)
+            {
+                same = same.GroupBy(x => x.Version).Select(g => g.First());
+            }
+            return same.Take(max).ToList();
         }
 
         /// <summary>
