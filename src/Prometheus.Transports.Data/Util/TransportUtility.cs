@@ -406,7 +406,7 @@ namespace Prometheus.Transports.Data.Util
     /// <summary>
     /// Wrapper to parse less memory and more quickly input strings
     /// in index member based on cars json low
-    /// <=> ZalraDor.Utility.model.Transport  
+    /// <=> SmileDealer.Utility.model.Transport  
     /// </summary>
     internal class InfoMember
     {
@@ -450,7 +450,7 @@ namespace Prometheus.Transports.Data.Util
         /// <summary>
         /// Wrapper to parse less memory and more quickly input strings
         /// in index member based on cars json low 
-        /// <=> ZalraDor.Utility.model.Transport  
+        /// <=> SmileDealer.Utility.model.Transport  
         /// </summary>
         /// <param name="name">member name</param>
         public InfoMember(string name)
@@ -474,7 +474,7 @@ namespace Prometheus.Transports.Data.Util
         /// <summary>
         /// Wrapper to parse less memory and more quickly input strings
         /// in index member based on cars json low 
-        /// <=> ZalraDor.Utility.model.Transport  
+        /// <=> SmileDealer.Utility.model.Transport  
         /// </summary>
         /// <param name="name">member name</param>
         public InfoMember ElementInit(string name)
