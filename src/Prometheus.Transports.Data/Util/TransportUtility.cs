@@ -371,7 +371,7 @@ namespace Prometheus.Transports.Data.Util
                 CountNew = Transports.Count(v => v.MacroUsageCode == "nuova"),
                 CountUsed = Transports.Count(v => v.MacroUsageCode == "usata"),
                 CountKm0 = Transports.Count(v => v.MacroUsageCode == "km 0"),
-                BestDiscountOnNew = Transports.Where(v => v.MacroUsageCode == "nuova" && v.RetailPrice > 0 && v.SalePrice != null).Select(v => Math.Ceiling(((double)(v.SalePrice ?? 0) - (v.RetailPrice ?? 0)) / (v.RetailPrice ?? 0) * 100)).DefaultIfEmpty(0).Min(),
+                BestDiscountOnNew = Transports.Where(v => v.MacroUsageCode == "nuova" && v.RetailPrice > 0 && v.SalePrice != null).Select(v => Math.Ceiling(((v.SalePrice ?? 0) - (v.RetailPrice ?? 0)) / (v.RetailPrice ?? 0) * 100)).DefaultIfEmpty(0).Min(),
             };
 
             return model;
